@@ -21,7 +21,7 @@ public class previewprefab : MonoBehaviour
         Vector3 tempPos = transform.position;
         Vector3 glassesPos = glasses.transform.position;
 
-        transform.position = new Vector3(0f, 0f, 0f);
+        transform.position = new Vector3(tempPos.x, 0f, tempPos.z);
         Transform glassesTransform = glasses.transform;
         glassesTransform.position = new Vector3(glasses.transform.position.x, transform.position.y, glasses.transform.position.z);
         transform.LookAt(glassesTransform);
