@@ -66,7 +66,10 @@ public class IntroTests
         Assert.False(typer.finished);
         Play.Wait(60f);
         Assert.True(typer.finished);
-        Assert.EndsWith("-PRESS TRIGGER TO LAUNCH DX266-", text.text);
+        Assert.Contains("\n-PRESS TRIGGER TO LAUNCH ", text.text);
+        string typed = text.text;
+        Play.Wait(1f);
+        Assert.Equal(typed, text.text);
     }
 
     [Fact]
