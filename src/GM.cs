@@ -129,6 +129,7 @@ public class GM : MonoBehaviour
     public bool low_ammo, low_building;
     private bool Paused, Slowdown;
     private Coroutine coShotTimer = null;
+    private Coroutine coSlowTimer = null, coRapidFireTimer = null;
     public float thrust = 1;
     public float variance = 0.4f;
     public int wavesremaining = 12;
@@ -417,6 +418,10 @@ public class GM : MonoBehaviour
         else if (TiltFive.Input.GetTrigger(ControllerIndex.Right, PlayerIndex.One) < triggerforce - .1f)
         {
             triggerpressed = false;
+            triggerdown = false;
+        }
+        else
+        {
             triggerdown = false;
         }
     }
@@ -711,7 +716,12 @@ public class GM : MonoBehaviour
     {
         Time.timeScale = slowtimespeed;
         Slowdown = true;
-        StartCoroutine(Slowmodetimer());
+        //stop timer if already in slow mode
+        if (coSlowTimer != null)
+        {
+            StopCoroutine(coSlowTimer);
+        }
+        coSlowTimer = StartCoroutine(Slowmodetimer());
     }
     private void UnSlow()
     {
@@ -847,9 +857,13 @@ public class GM : MonoBehaviour
             {
                 go.GetComponent<turret>().Delay = RapidFireDelay;
                 go.GetComponent<turret>().SetReady();
-                // Each call to RapidFireTimer restores the normal delay on whatever is in the
-                // turrets field when its wait ends.
-                StartCoroutine(RapidFireTimer());
+                // Only the newest RapidFireTimer runs; it restores the normal delay on whatever is
+                // in the turrets field when its wait ends.
+                if (coRapidFireTimer != null)
+                {
+                    StopCoroutine(coRapidFireTimer);
+                }
+                coRapidFireTimer = StartCoroutine(RapidFireTimer());
             }
         }
     }

@@ -103,5 +103,9 @@ public class intro : MonoBehaviour
             triggerpressed = false;
             triggerdown = false;
         }
+        else
+        {
+            triggerdown = false;
+        }
     }
 }

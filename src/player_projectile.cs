@@ -42,6 +42,7 @@ public class player_projectile : MonoBehaviour
         startpoint = this.gameObject.transform.position;
         // The target is fixed at launch unless the shot homes.
         target = pointer.position;
+        targetLastPos = target;
         //calculate distance (journey length)
         journeyLength = Vector3.Distance(startpoint, target);
         transform.LookAt(target);
@@ -56,7 +57,7 @@ public class player_projectile : MonoBehaviour
         }
 
         // The previous target position is used to lead a moving target. On the first frame it is
-        // still the zero vector.
+        // the launch target.
         Vector3 correctPredictedTrajectoryTargetVector = F3DPredictTrajectory.Predict(transform.position, target, targetLastPos, thrust);
         targetLastPos = target;
         transform.rotation = Quaternion.Lerp(transform.rotation, Quaternion.LookRotation(correctPredictedTrajectoryTargetVector - transform.position), Time.deltaTime * alignSpeed);

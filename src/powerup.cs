@@ -37,6 +37,8 @@ public class powerup : MonoBehaviour
         if ( (transform.position - PlayerCrosshair.transform.position).sqrMagnitude < 1f)
         {
             GM.instance.Pickup(id);
+            // Destroy waits for the end of the frame, so no further physics step may take it again.
+            enabled = false;
             // The label is moved out of the powerup so it survives the destroy and plays its
             // animation.
             TextLabel.transform.parent = BoardScale.transform;

@@ -84,6 +84,15 @@ public class IntroTests
             Play.Wait(2f / 60f);
             Assert.Equal(fired[i], Play.All<turret>().Count(t => !t.ReadyToFire));
         }
+
+        // a one-frame tap that settles between 0.4 and 0.5 fires once
+        TiltFive.Input.trigger = 0f;
+        Play.Wait(GM.instance.FireDelay + 0.1f);
+        TiltFive.Input.trigger = 0.6f;
+        Play.Wait(1f / 60f);
+        TiltFive.Input.trigger = 0.45f;
+        Play.Wait(2f / 60f);
+        Assert.Equal(1, Play.All<turret>().Count(t => !t.ReadyToFire));
     }
 
     [Fact]
