@@ -327,7 +327,7 @@ public class GM : MonoBehaviour
         if (drops != null && drops.Length != 0)
         {
             // The green beam points at the nearest falling drop, regardless of turret readiness.
-            float thead = 999999;
+            float nearest = 999999;
 
             nearestDrop = null;
 
@@ -335,9 +335,9 @@ public class GM : MonoBehaviour
             {
                 //get the closest attacker to the PlayerCrosshair pointer
                 float d = (go.transform.position - PlayerCrosshair.position).sqrMagnitude;
-                if (thead > d)
+                if (nearest > d)
                 {
-                    thead = d;
+                    nearest = d;
 
                     nearestDrop = go;
                 }
@@ -652,7 +652,7 @@ public class GM : MonoBehaviour
         if (!low_ammo && !low_building)
         {
             //normal weighted drop table
-            RastoreWeights();
+            RestoreWeights();
         }
         // Low ammo alone gives reload 80%, shields 10% and rebuild 10%, with the rest at zero.
         // This needs at least 10 weight slots.
@@ -673,7 +673,7 @@ public class GM : MonoBehaviour
         if (low_building)
         {
             //rebuild city much more likely
-            RastoreWeights();
+            RestoreWeights();
             powerupweights[0] = 0;
             powerupweights[2] = 0;
             //set rebuild to exceed weights
@@ -686,7 +686,7 @@ public class GM : MonoBehaviour
         }
     }
     //if building and ammo items are counted restore weights to base weights
-    private void RastoreWeights()
+    private void RestoreWeights()
     {
         for (int i = 0; i < temppowerupweights.Length; i++)
         {

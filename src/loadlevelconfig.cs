@@ -23,7 +23,7 @@ public class loadlevelconfig : MonoBehaviour
     void Start()
     {
         // The weight arrays must have equal length. The values are copied both to the live weights
-        // and to the base copy that RastoreWeights restores from.
+        // and to the base copy that RestoreWeights restores from.
         if(GM.instance.powerupweights.Length == powerupweights.Length)
         {
             //new powerup weights and record to temp

@@ -27,7 +27,7 @@ public class powerup : MonoBehaviour
         transform.position = new Vector3(transform.position.x, transform.position.y - (powerupdropspeed * Time.deltaTime), transform.position.z);
         if (transform.position.y < ground.transform.position.y)
         {
-            destoryMe();
+            destroyMe();
         }
     }
     
@@ -43,10 +43,10 @@ public class powerup : MonoBehaviour
             // animation.
             TextLabel.transform.parent = BoardScale.transform;
             TextLabel.GetComponent<animatetxt>().enabled = true;
-            destoryMe();
+            destroyMe();
         }
     }
-    void destoryMe()
+    void destroyMe()
     {
         Destroy(gameObject);
         foreach(Transform child in transform)

@@ -96,7 +96,7 @@ public class projectile : MonoBehaviour
 	
 
 	
-	private void destoryMe()
+	private void destroyMe()
 	{
 		Destroy(gameObject);
 		foreach (Transform child in transform) {
@@ -120,12 +120,12 @@ public class projectile : MonoBehaviour
 		if (isAlive && other.gameObject.tag == "ground")
 		{
 			isAlive = false;
-			destoryMe ();
+			destroyMe ();
 		}
 		if (isAlive && other.gameObject.tag == "citydead")
 		{
 			isAlive = false;
-			destoryMe ();
+			destroyMe ();
 		}
 		if (isAlive && other.gameObject.tag == "city")
 		{
@@ -133,14 +133,14 @@ public class projectile : MonoBehaviour
 			GM.instance.CityDown();
 			Instantiate (citydeadprefab, other.transform.position, other.transform.rotation);
 			Destroy (other.gameObject);
-			destoryMe ();
+			destroyMe ();
 		}
 		
 		if (isAlive && other.gameObject.tag == "shield")
 		{
 			isAlive = false;
 			Destroy (other.gameObject);
-			destoryMe ();
+			destroyMe ();
 		}
 		
 		
@@ -176,7 +176,7 @@ public class projectile : MonoBehaviour
 			{
 				GM.instance.NextLevel();
 			}
-			destoryMe ();
+			destroyMe ();
 		}
 
 		// Any other tag still explodes the missile.
@@ -184,7 +184,7 @@ public class projectile : MonoBehaviour
 		{
 			isAlive = false;
 			Instantiate(explosion, transform.position, Quaternion.identity);
-			destoryMe ();
+			destroyMe ();
 		}
 	}
 

@@ -13,11 +13,11 @@ public class rebuildpowerup : MonoBehaviour
 		if (deadcities.Length == 0)
 		{
 			GM.instance.rollpowerup();
-			destoryMe();
+			destroyMe();
 		}
 	}
 
-	private void destoryMe()
+	private void destroyMe()
 	{
 		Destroy(gameObject);
 		foreach (Transform child in transform) {

@@ -50,8 +50,8 @@ namespace TiltFive
 			
 					// Dividing by timeScale keeps the turn rate steady under slowed time. The 0.1
 					// offset turns the board even with the stick centred.
-					float yaw1 = ((xAxis + 0.1f) * Time.deltaTime) * (RotateSpeed / Time.timeScale);
-					TiltFiveGameboard.transform.RotateAround(new Vector3(0, 0, 0), Vector3.up, yaw1);
+					float yaw = ((xAxis + 0.1f) * Time.deltaTime) * (RotateSpeed / Time.timeScale);
+					TiltFiveGameboard.transform.RotateAround(new Vector3(0, 0, 0), Vector3.up, yaw);
 			
 				}
 			
