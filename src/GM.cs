@@ -387,8 +387,7 @@ public class GM : MonoBehaviour
         {
             Application.Quit();
         }
-        const KeyCode key = KeyCode.M;
-        if (UnityEngine.Input.GetKeyDown(key))
+        if (UnityEngine.Input.GetKeyDown(KeyCode.M))
         {
             madchainobject.SetActive(true);
         }
@@ -470,7 +469,7 @@ public class GM : MonoBehaviour
                 RaycastHit hit;
                 Physics.Raycast(transform.position, transform.up, out hit, Mathf.Infinity, (1 << LayerMask.NameToLayer("spawn_binding")));
                 //spawn origin on target point in sky
-                GameObject BoardTarget = Instantiate(attackMissileLinearPrefab, hit.point, Quaternion.identity);
+                Instantiate(attackMissileLinearPrefab, hit.point, Quaternion.identity);
             }
             wavesremaining--;
             // The equality check makes the level advance once per countdown. At level 0 the

@@ -75,7 +75,7 @@ public class player_projectile : MonoBehaviour
             //  we reached destination
             //  destroy the magic
             //  instantiate explosion prefab
-            GameObject boom = Instantiate(explosion, target, Quaternion.identity) as GameObject;
+            GameObject boom = Instantiate(explosion, target, Quaternion.identity);
             
             if (passInfo)
             {

@@ -22,9 +22,8 @@ public class previewprefab : MonoBehaviour
         Vector3 glassesPos = glasses.transform.position;
 
         transform.position = new Vector3(tempPos.x, 0f, tempPos.z);
-        Transform glassesTransform = glasses.transform;
-        glassesTransform.position = new Vector3(glasses.transform.position.x, transform.position.y, glasses.transform.position.z);
-        transform.LookAt(glassesTransform);
+        glasses.transform.position = new Vector3(glasses.transform.position.x, transform.position.y, glasses.transform.position.z);
+        transform.LookAt(glasses.transform);
 
         transform.position = tempPos;
         glasses.transform.position = glassesPos;
